@@ -1,0 +1,59 @@
+using AlneDex.Database.Marketplace.Migration.Units.Loading;
+using AlneDex.Entities.Community.SupportData;
+
+using System;
+using System.IO;
+using System.Linq;
+
+using Fenlalio.CommonLibrary.Collections;
+using Fenlalio.CommonLibrary.Common;
+using Fenlalio.CommonLibrary.Entities.Common;
+using Xunit;
+
+public class UnitLoaderTests
+{
+    private readonly CustomList<UnitOfMeasurement> units = Form1.ReadUnits("units.xlsx");
+
+    public UnitLoaderTests()
+    {
+        XmlTables.Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        File.WriteAllText(Path.Combine(XmlTables.Folder, "Companies.xml"), "<ArrayOfCompany><Company><Code>C1</Code></Company></ArrayOfCompany>");
+    }
+
+    private static UnitOfMeasurementPack SavedPack() => UnitOfMeasurementPackGenerated.Repository.GetUnitOfMeasurementPackByCompanyCode("C1");
+
+    [Fact]
+    public void NewPackHoldsTheWorkbookUnits()
+    {
+        Assert.True(UnitLoader.LoadUnitOfMeasurementPack("Pack", "it", "C1", units, new StringWriter()));
+
+        UnitOfMeasurementPack pack = SavedPack();
+        Assert.Equal(new object[] { SupportDataAccessTypeEnum.Restricted, BaseStateEnum.Active, "en", 1, "it" }, new object[] { pack.AccessType, pack.ActivationState, pack.DefaultLanguage, pack.UniqueIdentifier, pack.Description.Values.Single().Culture });
+        Assert.Equal(new[] { "kg Kilogram", "m Metre", "l Litre" }, pack.UnitsOfMeasurement.Select(u => u.Symbol.DefaultValue + " " + u.Description.DefaultValue));
+        Assert.All(pack.UnitsOfMeasurement, u => Assert.Equal(new[] { u.Symbol.DefaultValue, u.Symbol.DefaultValue, u.Description.DefaultValue }, new[] { u.ExternalReference, u.Symbol.Values.Single(v => v.Culture == "it").Text, u.Description.Values.Single(v => v.Culture == "it").Text }));
+    }
+
+    [Fact]
+    public void SecondLoadAddsOnlyMissingSymbolsIgnoringCase()
+    {
+        UnitLoader.LoadUnitOfMeasurementPack("Pack", "en", "C1", units, new StringWriter());
+        CustomList<UnitOfMeasurement> again = Form1.ReadUnits("units.xlsx");
+        again.ForEach(u => u.Symbol = u.Symbol.DefaultValue.ToUpper());
+        again.Add(new UnitOfMeasurement() { Symbol = "new" });
+
+        UnitLoader.LoadUnitOfMeasurementPack("Pack", "en", "C1", again, new StringWriter());
+
+        Assert.Equal(new[] { "kg", "m", "l", "new" }, SavedPack().UnitsOfMeasurement.Select(u => u.Symbol.DefaultValue));
+    }
+
+    [Fact]
+    public void UnknownCompanyIsLoggedAndThrownAndNothingSaved()
+    {
+        StringWriter tw = new StringWriter();
+
+        Exception ex = Assert.Throws<Exception>(() => UnitLoader.LoadUnitOfMeasurementPack("Pack", "en", "C2", units, tw));
+
+        Assert.Contains(ex.Message, tw.ToString());
+        Assert.False(File.Exists(Path.Combine(XmlTables.Folder, "UnitOfMeasurementPacks.xml")));
+    }
+}
