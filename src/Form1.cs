@@ -26,15 +26,13 @@ namespace AlneDex.Database.Marketplace.Migration.Units.Loading
             Button loadButton = new Button() { Text = "Load", Dock = DockStyle.Top };
             loadButton.Click += LoadButton_Click;
             Controls.Add(loadButton);
+            // Docked controls stack from the last one added.
             AddField("Language", packLanguage);
             AddField("Pack description", packDescription);
             AddField("Company code", companyCode);
             AddField("Workbook", workbookPath);
         }
 
-        /// <summary>
-        /// Docked controls stack from the last one added, so fields are added from the bottom up.
-        /// </summary>
         private void AddField(string caption, TextBox textBox)
         {
             textBox.Dock = DockStyle.Top;

@@ -1,9 +1,7 @@
-// Stand-in for the product's entity library AlneDex.Entities and its database: only the members that the
-// loader calls, with each table kept as an XML file in the data folder (Data/Companies.xml is written by the user).
+// Stand-in for the product's AlneDex.Entities and its database: the members the loader calls, over XML tables.
 using System.Collections.Generic;
 using System.Linq;
 using System.Transactions;
-using AlneDex.Entities.Community.SupportData;
 using Fenlalio.CommonLibrary.Common;
 using Fenlalio.CommonLibrary.Entities;
 using Fenlalio.CommonLibrary.Entities.Common;
@@ -12,7 +10,7 @@ namespace AlneDex.Entities.Community.Companies
 {
     public class Company
     {
-        public string Code { get; set; }
+        public string Code;
     }
 
     public static class CompanyGenerated
@@ -33,20 +31,20 @@ namespace AlneDex.Entities.Community.SupportData
 
     public class UnitOfMeasurement
     {
-        public MultilingualText Symbol { get; set; }
-        public MultilingualText Description { get; set; }
-        public string ExternalReference { get; set; }
+        public MultilingualText Symbol;
+        public MultilingualText Description;
+        public string ExternalReference;
     }
 
     public class UnitOfMeasurementPack
     {
-        public MultilingualText Description { get; set; }
-        public SupportDataAccessTypeEnum AccessType { get; set; }
-        public string OwnerCompanyCode { get; set; }
-        public BaseStateEnum ActivationState { get; set; }
-        public int UniqueIdentifier { get; set; }
-        public string DefaultLanguage { get; set; }
-        public EntityList<UnitOfMeasurement> UnitsOfMeasurement { get; set; }
+        public MultilingualText Description;
+        public SupportDataAccessTypeEnum AccessType;
+        public string OwnerCompanyCode;
+        public BaseStateEnum ActivationState;
+        public int UniqueIdentifier;
+        public string DefaultLanguage;
+        public EntityList<UnitOfMeasurement> UnitsOfMeasurement;
     }
 
     public static class UnitOfMeasurementPackGenerated

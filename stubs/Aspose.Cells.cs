@@ -1,4 +1,4 @@
-// Stand-in for the paid Aspose.Cells, not served: the members Form1 calls, reading through ExcelDataReader.
+// Stand-in for the paid Aspose.Cells, not served: the members Form1 calls, reading the first worksheet through ExcelDataReader.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,30 +14,20 @@ namespace Aspose.Cells
             using (FileStream stream = File.OpenRead(path))
             using (IExcelDataReader reader = ExcelReaderFactory.CreateReader(stream))
             {
-                do
+                Worksheets.Add(new Worksheet());
+                while (reader.Read())
                 {
-                    Worksheet worksheet = new Worksheet();
-                    while (reader.Read())
-                    {
-                        object[] row = new object[reader.FieldCount];
-                        for (int column = 0; column < row.Length; column++)
-                        {
-                            row[column] = reader.GetValue(column);
-                        }
-                        worksheet.Cells.Rows.Add(row);
-                    }
-                    Worksheets.Add(worksheet);
+                    Worksheets[0].Cells.Rows.Add(Enumerable.Range(0, reader.FieldCount).Select(reader.GetValue).ToArray());
                 }
-                while (reader.NextResult());
             }
         }
 
-        public List<Worksheet> Worksheets { get; } = new List<Worksheet>();
+        public List<Worksheet> Worksheets = new List<Worksheet>();
     }
 
     public class Worksheet
     {
-        public Cells Cells { get; } = new Cells();
+        public Cells Cells = new Cells();
     }
 
     public class Cells
@@ -51,6 +41,6 @@ namespace Aspose.Cells
 
     public class Cell
     {
-        public string StringValue { get; set; }
+        public string StringValue;
     }
 }

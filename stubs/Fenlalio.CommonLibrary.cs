@@ -36,8 +36,8 @@ namespace Fenlalio.CommonLibrary.Entities.Common
 
     public class MultilingualText
     {
-        public string DefaultValue { get; set; }
-        public CultureTexts Values { get; set; } = new CultureTexts();
+        public string DefaultValue;
+        public CultureTexts Values = new CultureTexts();
         public string Value => Values.FirstOrDefault(v => v.Culture == CultureInfo.CurrentUICulture.Name)?.Text ?? DefaultValue;
 
         public static implicit operator MultilingualText(string text) => new MultilingualText() { DefaultValue = text };
@@ -50,8 +50,8 @@ namespace Fenlalio.CommonLibrary.Entities.Common
 
     public class CultureText
     {
-        public string Culture { get; set; }
-        public string Text { get; set; }
+        public string Culture;
+        public string Text;
     }
 }
 
@@ -86,14 +86,7 @@ namespace Fenlalio.CommonLibrary.Common
         public static T Load<T>(string table) where T : new()
         {
             string path = Path.Combine(Folder, table + ".xml");
-            if (!File.Exists(path))
-            {
-                return new T();
-            }
-            using (FileStream stream = File.OpenRead(path))
-            {
-                return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
-            }
+            return File.Exists(path) ? (T)new XmlSerializer(typeof(T)).Deserialize(new StringReader(File.ReadAllText(path))) : new T();
         }
 
         public static void Save<T>(string table, T rows)
@@ -112,15 +105,15 @@ namespace Fenlalio.CommonLibrary.BusinessTransactions
 {
     public class ApplicationInfo
     {
-        public string ClientApplicationName { get; set; }
-        public DateTime ClientApplicationDateTime { get; set; }
+        public string ClientApplicationName;
+        public DateTime ClientApplicationDateTime;
     }
 
     public class SessionInfo
     {
-        public string ResponsibleUser { get; set; }
-        public string LoggedCompanyCode { get; set; }
-        public string CultureCode { get; set; }
+        public string ResponsibleUser;
+        public string LoggedCompanyCode;
+        public string CultureCode;
     }
 
     public class ProcessInfo

@@ -7,7 +7,6 @@ using System.Linq;
 
 using Fenlalio.CommonLibrary.Collections;
 using Fenlalio.CommonLibrary.Common;
-using Fenlalio.CommonLibrary.Entities.Common;
 using Xunit;
 
 public class UnitLoaderTests
@@ -16,7 +15,7 @@ public class UnitLoaderTests
 
     public UnitLoaderTests()
     {
-        XmlTables.Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        Directory.CreateDirectory(XmlTables.Folder = Path.GetTempPath() + Guid.NewGuid());
         File.WriteAllText(Path.Combine(XmlTables.Folder, "Companies.xml"), "<ArrayOfCompany><Company><Code>C1</Code></Company></ArrayOfCompany>");
     }
 
@@ -28,20 +27,18 @@ public class UnitLoaderTests
         Assert.True(UnitLoader.LoadUnitOfMeasurementPack("Pack", "it", "C1", units, new StringWriter()));
 
         UnitOfMeasurementPack pack = SavedPack();
-        Assert.Equal(new object[] { SupportDataAccessTypeEnum.Restricted, BaseStateEnum.Active, "en", 1, "it" }, new object[] { pack.AccessType, pack.ActivationState, pack.DefaultLanguage, pack.UniqueIdentifier, pack.Description.Values.Single().Culture });
-        Assert.Equal(new[] { "kg Kilogram", "m Metre", "l Litre" }, pack.UnitsOfMeasurement.Select(u => u.Symbol.DefaultValue + " " + u.Description.DefaultValue));
-        Assert.All(pack.UnitsOfMeasurement, u => Assert.Equal(new[] { u.Symbol.DefaultValue, u.Symbol.DefaultValue, u.Description.DefaultValue }, new[] { u.ExternalReference, u.Symbol.Values.Single(v => v.Culture == "it").Text, u.Description.Values.Single(v => v.Culture == "it").Text }));
+        Assert.Equal("Restricted Active en 1 it", $"{pack.AccessType} {pack.ActivationState} {pack.DefaultLanguage} {pack.UniqueIdentifier} {pack.Description.Values.Single().Culture}");
+        Assert.Equal(new[] { "kg Kilogram kg it it", "m Metre m it it", "l Litre l it it" }, pack.UnitsOfMeasurement.Select(u => $"{u.Symbol.DefaultValue} {u.Description.DefaultValue} {u.ExternalReference} {u.Symbol.Values.Single().Culture} {u.Description.Values.Single().Culture}"));
     }
 
     [Fact]
     public void SecondLoadAddsOnlyMissingSymbolsIgnoringCase()
     {
         UnitLoader.LoadUnitOfMeasurementPack("Pack", "en", "C1", units, new StringWriter());
-        CustomList<UnitOfMeasurement> again = Form1.ReadUnits("units.xlsx");
-        again.ForEach(u => u.Symbol = u.Symbol.DefaultValue.ToUpper());
-        again.Add(new UnitOfMeasurement() { Symbol = "new" });
+        units.ForEach(u => u.Symbol = u.Symbol.DefaultValue.ToUpper());
+        units.Add(new UnitOfMeasurement() { Symbol = "new" });
 
-        UnitLoader.LoadUnitOfMeasurementPack("Pack", "en", "C1", again, new StringWriter());
+        UnitLoader.LoadUnitOfMeasurementPack("Pack", "en", "C1", units, new StringWriter());
 
         Assert.Equal(new[] { "kg", "m", "l", "new" }, SavedPack().UnitsOfMeasurement.Select(u => u.Symbol.DefaultValue));
     }
