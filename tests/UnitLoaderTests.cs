@@ -27,7 +27,7 @@ public class UnitLoaderTests
         Assert.True(UnitLoader.LoadUnitOfMeasurementPack("Pack", "it", "C1", units, new StringWriter()));
 
         UnitOfMeasurementPack pack = SavedPack();
-        Assert.Equal("Restricted Active en 1 it", $"{pack.AccessType} {pack.ActivationState} {pack.DefaultLanguage} {pack.UniqueIdentifier} {pack.Description.Values.Single().Culture}");
+        Assert.Equal("C1 Restricted Active en 1 it", $"{pack.OwnerCompanyCode} {pack.AccessType} {pack.ActivationState} {pack.DefaultLanguage} {pack.UniqueIdentifier} {pack.Description.Values.Single().Culture}");
         Assert.Equal(new[] { "kg Kilogram kg it it", "m Metre m it it", "l Litre l it it" }, pack.UnitsOfMeasurement.Select(u => $"{u.Symbol.DefaultValue} {u.Description.DefaultValue} {u.ExternalReference} {u.Symbol.Values.Single().Culture} {u.Description.Values.Single().Culture}"));
     }
 
