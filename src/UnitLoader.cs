@@ -56,8 +56,7 @@ namespace AlneDex.Database.Marketplace.Migration.Units.Loading
                 {
                     // Existing units are matched on symbol ignoring case, and only unmatched ones
                     // are added. SingleOrDefault throws if the pack already holds two symbols that
-                    // differ only in case. Incoming units are not checked against each other, so a
-                    // repeated symbol in the list is added twice.
+                    // differ only in case.
                     if(unitOfMeasurementPackExisting.UnitsOfMeasurement.SingleOrDefault(p => p.Symbol.Value.ToLower() == unit.Symbol.Value.ToLower()) == null)
                     {
                         // "en" is the pack's default language, so only other languages get an
@@ -96,8 +95,8 @@ namespace AlneDex.Database.Marketplace.Migration.Units.Loading
                         unit.ExternalReference = unit.Symbol.DefaultValue;
                     }
                 }
-                // A new pack takes every supplied unit with no symbol comparison.
-                unitOfMeasurementPack.UnitsOfMeasurement = new Fenlalio.CommonLibrary.Entities.EntityList<UnitOfMeasurement>(units);
+                // A new pack takes the first unit of each symbol, ignoring case.
+                unitOfMeasurementPack.UnitsOfMeasurement = new Fenlalio.CommonLibrary.Entities.EntityList<UnitOfMeasurement>(units.GroupBy(p => p.Symbol.Value.ToLower()).Select(g => g.First()));
                 tw.WriteLine($"Unit Pack to import contains {unitOfMeasurementPack.UnitsOfMeasurement.Count} units");
             }
 

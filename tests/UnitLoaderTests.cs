@@ -34,6 +34,7 @@ public class UnitLoaderTests
     [Fact]
     public void SecondLoadAddsOnlyMissingSymbolsIgnoringCase()
     {
+        units.Add(new UnitOfMeasurement() { Symbol = "KG" });
         UnitLoader.LoadUnitOfMeasurementPack("Pack", "en", "C1", units, new StringWriter());
         units.ForEach(u => u.Symbol = u.Symbol.DefaultValue.ToUpper());
         units.Add(new UnitOfMeasurement() { Symbol = "new" });
