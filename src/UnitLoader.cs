@@ -33,7 +33,7 @@ namespace AlneDex.Database.Marketplace.Migration.Units.Loading
         /// Load unit of measurement packs.
         /// </summary>
         /// <param name="units">Units available for this company.</param>
-        public static bool LoadUnitOfMeasurementPack(string unitOfMeasurementPackDescription, string unitOfMeasureMentPackLanguage, string companyCode, CustomList<UnitOfMeasurement> units, TextWriter tw)
+        public static bool LoadUnitOfMeasurementPack(string unitOfMeasurementPackDescription, string unitOfMeasurementPackLanguage, string companyCode, CustomList<UnitOfMeasurement> units, TextWriter tw)
         {
             tw.WriteLine("Import Units: Start");
             Company company = CompanyGenerated.Repository.GetCompanyByCode(companyCode);
@@ -61,10 +61,10 @@ namespace AlneDex.Database.Marketplace.Migration.Units.Loading
                     {
                         // "en" is the pack's default language, so only other languages get an
                         // extra culture entry copied from the default text.
-                        if(unitOfMeasureMentPackLanguage.ToString() != "en")
+                        if(unitOfMeasurementPackLanguage.ToString() != "en")
                         {
-                            unit.Description.Values.Add(new CultureInfo(unitOfMeasureMentPackLanguage), unit.Description.DefaultValue);
-                            unit.Symbol.Values.Add(new CultureInfo(unitOfMeasureMentPackLanguage), unit.Symbol.DefaultValue);
+                            unit.Description.Values.Add(new CultureInfo(unitOfMeasurementPackLanguage), unit.Description.DefaultValue);
+                            unit.Symbol.Values.Add(new CultureInfo(unitOfMeasurementPackLanguage), unit.Symbol.DefaultValue);
                         }
                         unitOfMeasurementPackExisting.UnitsOfMeasurement.Add(unit);
                     }
@@ -86,12 +86,12 @@ namespace AlneDex.Database.Marketplace.Migration.Units.Loading
                 };
                 // The pack description gets an entry for the chosen language even when it is "en",
                 // unlike the units.
-                unitOfMeasurementPack.Description.Values.Add(new CultureInfo(unitOfMeasureMentPackLanguage), unitOfMeasurementPack.Description.DefaultValue);
-                if (unitOfMeasureMentPackLanguage.ToString() != "en") {
+                unitOfMeasurementPack.Description.Values.Add(new CultureInfo(unitOfMeasurementPackLanguage), unitOfMeasurementPack.Description.DefaultValue);
+                if (unitOfMeasurementPackLanguage.ToString() != "en") {
                     foreach (UnitOfMeasurement unit in units)
                     {
-                        unit.Description.Values.Add(new CultureInfo(unitOfMeasureMentPackLanguage), unit.Description.DefaultValue);
-                        unit.Symbol.Values.Add(new CultureInfo(unitOfMeasureMentPackLanguage), unit.Symbol.DefaultValue);
+                        unit.Description.Values.Add(new CultureInfo(unitOfMeasurementPackLanguage), unit.Description.DefaultValue);
+                        unit.Symbol.Values.Add(new CultureInfo(unitOfMeasurementPackLanguage), unit.Symbol.DefaultValue);
                         unit.ExternalReference = unit.Symbol.DefaultValue;
                     }
                 }
