@@ -61,7 +61,7 @@ namespace AlneDex.Database.Marketplace.Migration.Units.Loading
                     {
                         // "en" is the pack's default language, so only other languages get an
                         // extra culture entry copied from the default text.
-                        if(unitOfMeasurementPackLanguage.ToString() != "en")
+                        if(unitOfMeasurementPackLanguage != "en")
                         {
                             unit.Description.Values.Add(new CultureInfo(unitOfMeasurementPackLanguage), unit.Description.DefaultValue);
                             unit.Symbol.Values.Add(new CultureInfo(unitOfMeasurementPackLanguage), unit.Symbol.DefaultValue);
@@ -87,7 +87,7 @@ namespace AlneDex.Database.Marketplace.Migration.Units.Loading
                 // The pack description gets an entry for the chosen language even when it is "en",
                 // unlike the units.
                 unitOfMeasurementPack.Description.Values.Add(new CultureInfo(unitOfMeasurementPackLanguage), unitOfMeasurementPack.Description.DefaultValue);
-                if (unitOfMeasurementPackLanguage.ToString() != "en") {
+                if (unitOfMeasurementPackLanguage != "en") {
                     foreach (UnitOfMeasurement unit in units)
                     {
                         unit.Description.Values.Add(new CultureInfo(unitOfMeasurementPackLanguage), unit.Description.DefaultValue);
