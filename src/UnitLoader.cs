@@ -12,6 +12,7 @@ using Fenlalio.CommonLibrary.Collections;
 using System.Transactions;
 using Fenlalio.CommonLibrary.Common;
 using Fenlalio.CommonLibrary.BusinessTransactions;
+using Fenlalio.CommonLibrary.Entities;
 using Fenlalio.CommonLibrary.Entities.Common;
 
 namespace AlneDex.Database.Marketplace.Migration.Units.Loading
@@ -96,7 +97,7 @@ namespace AlneDex.Database.Marketplace.Migration.Units.Loading
                     }
                 }
                 // A new pack takes the first unit of each symbol, ignoring case.
-                unitOfMeasurementPack.UnitsOfMeasurement = new Fenlalio.CommonLibrary.Entities.EntityList<UnitOfMeasurement>(units.GroupBy(p => p.Symbol.Value.ToLower()).Select(g => g.First()));
+                unitOfMeasurementPack.UnitsOfMeasurement = new EntityList<UnitOfMeasurement>(units.GroupBy(p => p.Symbol.Value.ToLower()).Select(g => g.First()));
                 tw.WriteLine($"Unit Pack to import contains {unitOfMeasurementPack.UnitsOfMeasurement.Count} units");
             }
 
